@@ -213,6 +213,7 @@ public class AdsManager : MonoBehaviour
             // do nothing.
             case ShowResult.Finished:
                 {
+                    isReward = true;
                     uIManager.Continue();
                     break;
                 }

@@ -325,6 +325,13 @@ public class GameManager : MonoBehaviour
         player.GetComponent<Player2>().ClearStage();
         babyMeat.transform.localPosition = new Vector3(player.transform.position.x, -1.9f, player.transform.position.z + 3);
         babyMeat.SetActive(true);
+        for (int i = 0; i < babyCorgi.Length; i++)
+        {
+            if (babyCorgi[i].activeSelf)
+            {
+                babyCorgi[i].GetComponent<BabyState>().BabyMove();
+            }
+        }
 
         if(stage >= clearStage)
         {

@@ -185,6 +185,10 @@ public class MapTool : MonoBehaviour
 
     public void CreatePrefab()
     {
+        for (int i = 0; i < mapObj.Count; i++)
+        {
+            UnityEditor.PrefabUtility.SaveAsPrefabAsset(mapObj[i], "Assets/Resources/MapPrefab/" + mapObj[i].name + ".prefab");
+        }
     }
 
     public void TestRun()

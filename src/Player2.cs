@@ -257,6 +257,7 @@ public class Player2 : MonoBehaviour
             //광고 및 메뉴로 
             CallDeath();
 
+            GameManager.isPlay = false;
             gameManager.soundMnanger.StopBgm();
             speed = 0;
         }
