@@ -203,6 +203,7 @@ public static class Boot
         for (int i = 0; i < stageButtons.Length; i++)
         {
             stageButtons[i] = Btn("Stage" + (i + 1), stageMenu, null);
+            stageButtons[i].image.sprite = Blank("stage_open");
         }
         Btn("CloseStageMenu", stageMenu, ui.CloseStageMenu);
         Set(stageMenu.GetComponent<StageSelect>(), "uIManager", ui, "bttn", stageButtons,

@@ -92,6 +92,7 @@ namespace UnityEngine
             }
             Console.WriteLine("clicked " + name);
             button.onClick.Invoke();
+            Engine.Frame();
         }
 
         /// <summary>One finger from the screen centre, sideways over a few frames.</summary>
