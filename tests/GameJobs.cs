@@ -12,9 +12,9 @@ public class GameJobs
     {
         Play.NewData();
         UserData.SetClearStageIndex(31);
-        string log = Play.Launch() + Play.Do("wait 0.5", "show");
-        Assert.Contains("Fade: image fill 0.5", log);
-        log += Play.Do("wait 0.6", "show");
+        string log = Play.Launch() + Play.Do("wait 0.25");
+        Assert.InRange(Play.Get<Fade>("Fade").cutoutRange, 0.7f, 0.8f);
+        log += Play.Do("wait 0.85", "show");
         Assert.Contains("firebase: dependencies Available", log);
         Assert.Contains("admob: banner ad banner-unit shown", log);
         Assert.Contains("unity ads: initialised", log);
@@ -116,9 +116,9 @@ public class GameJobs
         GameManager.isDeathCount = 2;
         Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
         GameObject dead = Play.Dog.gameObject;
-        string log = Play.Do("wait 1.1", "click SkipButton", "click RetryButton", "wait 0.5", "show");
-        Assert.Contains("Fade: image fill 0.5", log);
-        log = Play.Do("wait 0.6");
+        Play.Do("wait 1.1", "click SkipButton", "click RetryButton", "wait 0.25");
+        Assert.InRange(Play.Get<Fade>("Fade").cutoutRange, 0.2f, 0.3f);
+        string log = Play.Do("wait 0.85");
         Assert.Contains("admob: interstitial interstitial-unit shown", log);
         Assert.True(dead == null);
         Assert.True(Play.Dog.tempRun && Play.Active("TouchArea"));
