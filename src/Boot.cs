@@ -87,7 +87,7 @@ public static class Boot
 
     static Animation Animated(Transform parent, string[] names, float[] lengths, bool[] loops)
     {
-        Animation ani = Make("Model", parent).AddComponent<Animation>();
+        Animation ani = Make(parent.name + "Model", parent).AddComponent<Animation>();
         for (int i = 0; i < names.Length; i++)
         {
             ani.AddClip(new AnimationClip { name = names[i], length = lengths[i], isLooping = loops[i] }, names[i]);
@@ -150,8 +150,9 @@ public static class Boot
         goal.isTrigger = true;
         goal.center = new Vector3(0, -1.5f, 0);
         goal.size = new Vector3(6, 3, 1);
+        GameObject baseMap = Make("BaseMap", null);
         Set(createMap, "gameManager", gameManager, "easyMapLength", 5, "normalMapLength", 12, "hardMapLength", 3,
-            "baseMap", Make("BaseMap", null), "mapP", Make("MapParent", null).transform, "endMap", endMap);
+            "baseMap", baseMap, "mapP", Make("MapParent", null).transform, "endMap", endMap);
 
         GameObject babies = Make("Babies", endMap.transform, new Vector3(0, -2, 2));
         GameObject[] babyCorgi = new GameObject[10];
@@ -188,7 +189,7 @@ public static class Boot
         GameObject pauseBut = Btn("PauseButton", playUI, ui.Pause).gameObject;
         GameObject dogUI = Hidden(Ui("DogUI", canvas, typeof(Image), typeof(ShowGoalDistance)));
         Set(dogUI.GetComponent<ShowGoalDistance>(), "dog", Ui("DogIcon", dogUI, typeof(Image)).GetComponent<Image>(), "createMap", createMap);
-        GameObject hand = Hidden(Ui("Hand", canvas, typeof(HandMove)));
+        GameObject hand = Hidden(Ui("Hand", playUI, typeof(HandMove)));
         Set(hand.GetComponent<HandMove>(), "hand", Ui("HandImage", hand, typeof(Image)).GetComponent<Image>());
 
         GameObject pauseMenu = Hidden(Ui("PauseMenu", canvas));
@@ -234,7 +235,7 @@ public static class Boot
         Set(gameManager, "uIManager", ui, "adsManager", ads, "soundMnanger", sound, "world_Controller", world,
             "playerOrigin", Prefab(dog), "babyCorgi", babyCorgi, "createMap", createMap, "cameraTracking", tracking,
             "goalDistance", dogUI.GetComponent<ShowGoalDistance>(), "babyMeat", Make("BabyMeat", null), "meatType", meatType,
-            "end_Star", Make("EndStar", endMap.transform));
+            "end_Star", Make("EndStar", endMap.transform), "currentMap", baseMap, "babyAniTime", 1.6f);
         Set(ads, "uIManager", ui);
     }
 

@@ -7,10 +7,14 @@ using Xunit;
 /// <summary>One test for each job of the game scene, played as a player plays it.</summary>
 public class GameJobs
 {
+    public GameJobs()
+    {
+        Play.NewData();
+    }
+
     [Fact]
     public void LaunchBuildsTheSavedStageBehindTheTitle()
     {
-        Play.NewData();
         UserData.SetClearStageIndex(31);
         string log = Play.Launch() + Play.Do("wait 0.25");
         Assert.InRange(Play.Get<Fade>("Fade").cutoutRange, 0.7f, 0.8f);
@@ -156,7 +160,6 @@ public class GameJobs
     [Fact]
     public void StageSelectLocksStagesPastTheProgress()
     {
-        Play.NewData();
         UserData.SetClearStageIndex(3);
         Play.Launch();
         string log = Play.Do("wait 1", "click StageMenuButton", "show", "click Stage4");
@@ -174,7 +177,6 @@ public class GameJobs
     [Fact]
     public void PauseStopsTimeAndLosingFocusPausesOnlyARun()
     {
-        Play.NewData();
         Play.Launch();
         Play.Do("wait 1", "focus off");
         Assert.False(GameManager.pause);
@@ -204,7 +206,6 @@ public class GameJobs
     [Fact]
     public void SoundToggleMutesEverySourceAndSavesIt()
     {
-        Play.NewData();
         Play.Launch();
         string log = Play.Do("wait 1", "click SoundButton", "show");
         AudioSource[] sources = GameObject.Find("Sound").GetComponentsInChildren<AudioSource>();
@@ -230,7 +231,6 @@ public class GameJobs
     [Fact]
     public void StoreOpensTheStorePage()
     {
-        Play.NewData();
         Play.Launch();
         Assert.Contains("open URL: https://play.google.com/store/apps/details?id=com.example.corgirun", Play.Do("wait 1", "click StoreButton"));
     }
@@ -250,7 +250,6 @@ public class GameJobs
     [Fact]
     public void BabiesIdleTitleBlinksAndTheCameraFollows()
     {
-        Play.NewData();
         UserData.SetClearStageIndex(7);
         Play.Launch();
         Play.Do("wait 1");

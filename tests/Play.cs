@@ -98,7 +98,6 @@ static class Play
     /// <summary>Launches with the saved progress and taps the touch area after the title's fade.</summary>
     public static string Run(int clearStage = 1)
     {
-        NewData();
         UserData.SetClearStageIndex(clearStage);
         return Launch() + Do("wait 1", "click TouchArea");
     }

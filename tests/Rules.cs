@@ -8,6 +8,11 @@ using Xunit;
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
 public class Rules
 {
+    public Rules()
+    {
+        Play.NewData();
+    }
+
     [Fact]
     public void CreateMapBuildsPairsOfSavedPiecesByStageAndNothingOutsideOneToThirty()
     {
@@ -45,7 +50,6 @@ public class Rules
     [Fact]
     public void UserDataDefaultsAndCapsProgressAfterTheFirstWrite()
     {
-        Play.NewData();
         Assert.Equal(1, UserData.GetClearStateIndex());
         Assert.Equal("False", UserData.GetSoundState());
         Assert.Equal(1f, UserData.GetSen());
@@ -61,7 +65,6 @@ public class Rules
     [Fact]
     public void StageSelectOpensStageThirtyOnlyAtFullProgress()
     {
-        Play.NewData();
         UserData.SetClearStageIndex(30);
         Play.Launch();
         string log = Play.Do("wait 1", "click StageMenuButton", "show", "click CloseStageMenu");
@@ -83,7 +86,6 @@ public class Rules
     [Fact]
     public void WithNoAdReadyTheCrashGoesStraightToTheRetry()
     {
-        Play.NewData();
         Play.Launch();
         MobileAds.noFill = Advertisement.noFill = true;
         Play.Do("wait 1", "click TouchArea");
@@ -95,7 +97,6 @@ public class Rules
     [Fact]
     public void AnUnrewardedCloseSkipsAndUnityAdsContinuesWhenAdMobHasNoAd()
     {
-        Play.NewData();
         Play.Launch();
         MobileAds.noFill = true;
         Play.Do("wait 1", "click TouchArea");
@@ -138,7 +139,6 @@ public class Rules
     [Fact]
     public void ReplayingAnOlderStageKeepsTheProgress()
     {
-        Play.NewData();
         UserData.SetClearStageIndex(5);
         Play.Launch();
         Play.Do("wait 1", "click StageMenuButton", "click Stage2", "wait 1.1", "click TouchArea");

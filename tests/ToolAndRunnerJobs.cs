@@ -6,10 +6,14 @@ using Xunit;
 /// <summary>The level tool scene and the runner scene, as their commands drive them.</summary>
 public class ToolAndRunnerJobs
 {
+    public ToolAndRunnerJobs()
+    {
+        Play.NewData();
+    }
+
     [Fact]
     public void MapToolParsesThePiecesAndSavesThemForCreateMap()
     {
-        Play.NewData();
         Play.Launch("maptool");
         Play.Do("wait 1");
         string[] names = Enumerable.Range(1, 5).Select(i => "easy" + i).Concat(Enumerable.Range(1, 12).Select(i => "normal" + i)).Concat(new[] { "hard1", "hard2", "hard3" }).ToArray();
