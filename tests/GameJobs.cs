@@ -118,7 +118,7 @@ public class GameJobs
     {
         Play.Run();
         GameManager.isDeathCount = 2;
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         GameObject dead = Play.Dog.gameObject;
         Play.Do("wait 1.1", "click SkipButton", "click RetryButton", "wait 0.25");
         Assert.InRange(Play.Get<Fade>("Fade").cutoutRange, 0.2f, 0.3f);

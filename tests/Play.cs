@@ -102,9 +102,14 @@ static class Play
         return Launch() + Do("wait 1", "click TouchArea");
     }
 
+    public static string Die()
+    {
+        return Until(() => Dog.hamzziState == Player2.HamzziState.Death);
+    }
+
     public static string Crash()
     {
-        return Run() + Until(() => Dog.hamzziState == Player2.HamzziState.Death);
+        return Run() + Die();
     }
 
     /// <summary>Puts the dog just before the goal in the free lane; the trigger does the rest.</summary>

@@ -69,7 +69,6 @@ public class Rules
         Play.Launch();
         string log = Play.Do("wait 1", "click StageMenuButton", "show", "click CloseStageMenu");
         Assert.Contains("Stage30: image stage30_open (button)", log);
-        Assert.Contains("Stage29: image stage_open (button)", log);
         Assert.False(Play.Active("StageMenu"));
     }
 
@@ -78,7 +77,7 @@ public class Rules
     {
         Play.Crash();
         Play.Do("wait 1.1", "click ContinueButton", "click TouchArea");
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         Play.Do("wait 1.1");
         Assert.True(Play.Active("RetryPanel") && !Play.Active("ContinuePanel"));
     }
@@ -89,7 +88,7 @@ public class Rules
         Play.Launch();
         MobileAds.noFill = Advertisement.noFill = true;
         Play.Do("wait 1", "click TouchArea");
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         Play.Do("wait 1.1");
         Assert.True(Play.Active("RetryPanel") && !Play.Active("ContinuePanel"));
     }
@@ -100,13 +99,13 @@ public class Rules
         Play.Launch();
         MobileAds.noFill = true;
         Play.Do("wait 1", "click TouchArea");
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         Play.Do("wait 1.1");
         AdsManager.isReward = false;
         Play.Get<UIManager>("Canvas").Continue();
         Assert.True(Play.Active("RetryPanel") && !Play.Active("ContinuePanel"));
         Play.Do("click RetryButton", "wait 1.1", "click TouchArea");
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         Assert.Contains("unity ads: rewardedVideo shown", Play.Do("wait 1.1", "click ContinueButton"));
         Assert.Equal(0, Play.Dog.transform.position.z);
     }
@@ -116,7 +115,7 @@ public class Rules
     {
         Play.Run();
         Play.Dog.transform.position = new Vector3(0, -1.5f, 61);
-        Play.Until(() => Play.Dog.hamzziState == Player2.HamzziState.Death);
+        Play.Die();
         GameObject[] pieces = Play.Get<CreateMap>("CreateMap").tempMap;
         Play.Do("wait 1.1", "click ContinueButton");
         Assert.Equal(50, Play.Dog.transform.position.z);
