@@ -38,7 +38,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 

@@ -7,8 +7,7 @@ namespace Firebase
 {
     public enum DependencyStatus
     {
-        Available,
-        UnavailableOther
+        Available
     }
 
     public class FirebaseApp

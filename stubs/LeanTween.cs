@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 public enum LeanTweenType
 {
-    once,
     pingPong
 }
 

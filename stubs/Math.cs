@@ -41,7 +41,7 @@ namespace UnityEngine
         }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+        internal static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -80,7 +80,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+        internal static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -151,7 +151,7 @@ namespace UnityEngine
             return new Matrix4x4 { translation = pos, rotation = q, scale = s };
         }
 
-        public Vector3 MultiplyPoint3x4(Vector3 point)
+        internal Vector3 MultiplyPoint3x4(Vector3 point)
         {
             return translation + rotation * Vector3.Scale(scale, point);
         }

@@ -67,7 +67,7 @@ namespace UnityEngine
             collider = other;
         }
 
-        public Collider collider { get; private set; }
+        internal Collider collider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -111,7 +111,7 @@ namespace UnityEngine
     /// <summary>A perspective camera.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
 
         /// <summary>The screen point projected to the given depth in front of the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)

@@ -103,7 +103,7 @@ namespace UnityEngine
         public static float timeScale = 1;
 
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
+        internal static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
 
@@ -139,7 +139,7 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
 
         /// <summary>PERSISTENT_DATA_PATH, else a folder under the user's home.</summary>
-        public static string persistentDataPath
+        internal static string persistentDataPath
         {
             get
             {
@@ -176,9 +176,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
