@@ -69,6 +69,22 @@ public class AdsManager : MonoBehaviour
         RequestRewardAd();
     }
 
+    void OnDestroy()
+    {
+        // The rewarded video is shared by every scene load; a destroyed manager stops handling it.
+        if (rewardBased == null)
+        {
+            return;
+        }
+        rewardBased.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBased.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBased.OnAdOpening -= HandleRewardBasedVideoOpened;
+        rewardBased.OnAdStarted -= HandleRewardBasedVideoStarted;
+        rewardBased.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBased.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBased.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+    }
+
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
     {
     }

@@ -34,6 +34,7 @@ public class CameraTracking : MonoBehaviour
             return;
         }
         currYAngle = Mathf.LerpAngle(transform.eulerAngles.y, player.transform.eulerAngles.y, smoothRotate * Time.deltaTime);
+        rot = Quaternion.Euler(0, currYAngle, 0);
         temp = new Vector3(Mathf.Sin(player.transform.position.x), player.transform.position.y, player.transform.position.z);
         // The camera sits dist units behind along the rotated forward and height units above the
         // computed target.

@@ -16,7 +16,7 @@ public class Map : MonoBehaviour
 
     public void RenNextMap() // 맨 앞 맵을 맨 마지막으로 변경
     {
-        map[mapIndex % 10].transform.localPosition = new Vector3(0, 0, 30 * mapIndex);
+        map[mapIndex % 10].transform.localPosition = new Vector3(0, 0, 41.28493f * mapIndex);
         mapIndex++;
 
     }

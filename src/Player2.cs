@@ -166,7 +166,7 @@ public class Player2 : MonoBehaviour
                     targetPos = endPos - startPos;
                     startPos = endPos;
                 }
-                else if (tempTouchs.phase == TouchPhase.Ended)
+                else if (tempTouchs.phase == TouchPhase.Ended && Input.touchCount == 1)
                 {
                     targetPos = Vector3.zero;
 

@@ -104,7 +104,12 @@ public class GameJobs
     [Fact]
     public void ContinueAfterTheAdPutsTheDogBack()
     {
-        Play.Crash();
+        Play.Launch();
+        Play.Do("wait 1");
+        // A scene reload: the rewarded video's handlers of the first scene must go with it.
+        Boot.Launch();
+        Play.Do("wait 1", "click TouchArea");
+        Play.Die();
         string log = Play.Do("wait 1.1", "click ContinueButton");
         Assert.Contains("admob: rewarded video reward-unit shown", log);
         Assert.Equal(0, Play.Dog.transform.position.z);

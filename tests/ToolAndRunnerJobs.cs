@@ -71,7 +71,7 @@ public class ToolAndRunnerJobs
         Play.Do("wait 0.1");
         Assert.Equal(41.28493f * 9, GameObject.Find("Map/Piece9").transform.position.z, 2);
         Play.Do("send Map RenNextMap");
-        Assert.Equal(300, GameObject.Find("Map/Piece0").transform.position.z);
+        Assert.Equal(41.28493f * 10, GameObject.Find("Map/Piece0").transform.position.z, 2);
     }
 
     [Fact]
