@@ -50,7 +50,6 @@ public class MapTool : MonoBehaviour
         while (line != null)
         {
             j++;
-            string[] header_name = line.Split(',');
             if (line == "E")
             {
                 sr.Close();
@@ -75,7 +74,6 @@ public class MapTool : MonoBehaviour
     public void CreateMap()
     {
         index++;
-        GameObject map;
         GameObject quad = Instantiate(baseQuad);
 
 
@@ -122,14 +120,14 @@ public class MapTool : MonoBehaviour
                                 break;
                         }
                         rock.transform.GetChild(0).eulerAngles = new Vector3(-90, UnityEngine.Random.Range(0, 181), 0);
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.2f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.2f, 20f - (0.5f + i));
                         rock.transform.localScale = new Vector3(1, UnityEngine.Random.Range(1f, 1.81f), 1);
                         rock.AddComponent<ObstacleEnter>();
                         break;
 
                     case "2":
                         rock = Instantiate(baseJump, quad.transform.GetChild(0));
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + i));
                         rock.transform.eulerAngles = new Vector3(-90, 180, 0);
                         rock.AddComponent<Jump>();
                         rock.AddComponent<MeshCollider>();
@@ -138,32 +136,32 @@ public class MapTool : MonoBehaviour
 
                     case "3":
                         rock = Instantiate(baseWoodH3, quad.transform.GetChild(0));
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + (float)i));                                               
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + i));                                               
                         rock.AddComponent<ObstacleEnter>();
                         break;
 
                     case "4":
                         rock = Instantiate(baseWoodV3, quad.transform.GetChild(0));
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + i));
                         rock.AddComponent<ObstacleEnter>();
                         break;
 
                     case "5":
                         rock = Instantiate(baseWoodH4, quad.transform.GetChild(0));
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5 + 0.5f, 0.25f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5 + 0.5f, 0.25f, 20f - (0.5f + i));
                         rock.AddComponent<ObstacleEnter>();
                         break;
 
                     case "6":
                         rock = Instantiate(baseWoodV4, quad.transform.GetChild(0));
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + (float)i) - 0.5f);
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + i) - 0.5f);
                         rock.AddComponent<ObstacleEnter>();
                         break;
 
                     case "7":
                         rock = Instantiate(moveRockStart, quad.transform.GetChild(0));
                         rock.AddComponent<MoveObstacle2>();                                             
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.7f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.7f, 20f - (0.5f + i));
                         rock.AddComponent<ObstacleEnter>();
                         rock.name = rock.name + moveRockIndex.ToString("D3");
                         moveRockIndex++;
@@ -172,13 +170,12 @@ public class MapTool : MonoBehaviour
                     case "8":
                         rock = Instantiate(moveRockEnd, quad.transform.GetChild(0));
                         rock.name = rock.name + moveRockEndIndex.ToString("D3");
-                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + (float)i));
+                        rock.transform.localPosition = new Vector3(0.5f + j % 5, 0.25f, 20f - (0.5f + i));
                         rock.AddComponent<ObstacleEnter>();
                         moveRockEndIndex++;
                         break;
                 }
             }
-            map = quad;
         }
         mapObj.Add(quad);
     }
