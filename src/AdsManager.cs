@@ -114,8 +114,6 @@ public class AdsManager : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         isReward = true;
     }
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
@@ -142,8 +140,6 @@ public class AdsManager : MonoBehaviour
     }
     public void RequestInterstitialAd()
     {
-        string adUnitId = native_android_ID;
-
         interstitialAd = new InterstitialAd(native_android_ID);
         // Called when the ad is closed.
         interstitialAd.OnAdClosed += HandleOnAdClosed;

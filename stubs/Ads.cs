@@ -48,8 +48,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class BannerView
@@ -152,7 +150,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("admob: rewarded video " + adUnitId + " shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "continue", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
