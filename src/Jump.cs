@@ -14,9 +14,9 @@ public class Jump : MonoBehaviour
     }
     private void OnCollisionEnter(Collision collision)
     {
-        if (collision.transform.tag == "Player"  && !collision.transform.transform.GetComponent<Player2>().jumpState)
+        if (collision.transform.tag == "Player"  && !collision.transform.GetComponent<Player2>().jumpState)
         {
-            collision.transform.transform.GetComponent<Player2>().jumpState = true;
+            collision.transform.GetComponent<Player2>().jumpState = true;
             StartCoroutine(StartJump(collision));
             
             
@@ -29,7 +29,7 @@ public class Jump : MonoBehaviour
     {
         
         yield return new WaitForSeconds(1f /player.speed*0.5f);
-        collision.transform.transform.GetComponent<Player2>().JumpAni();
+        collision.transform.GetComponent<Player2>().JumpAni();
 
     }
 }
