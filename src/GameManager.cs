@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
 
     [SerializeField] private GameObject[] meatType = new GameObject[4];
     [SerializeField] private GameObject end_Star;
-    private int mapGetnIndex;
+    private int mapGenIndex;
 
     private void Awake()
     {
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
 
 
 
-        mapGetnIndex = 4;
+        mapGenIndex = 4;
 
         isContinue = false;
     
@@ -203,7 +203,7 @@ public class GameManager : MonoBehaviour
         cameraTracking.Init(player);
         player.GetComponent<Player2>().InitPlayer();
         createMap.InitMap();
-        ClearCurevedMap();
+        ClearCurvedMap();
 
         world_Controller.pivotPoint = player.transform;
         babyMeat.SetActive(false);
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    private void ClearCurevedMap()
+    private void ClearCurvedMap()
     {
         isCurved = false;
         curvedTimer = 0;
@@ -267,7 +267,7 @@ public class GameManager : MonoBehaviour
     // 스테이지 리셋
     public void StageClear()
     {
-        ClearCurevedMap();
+        ClearCurvedMap();
         for (int i = 0; i < createMap.mapP.childCount; i++)
         {
             Destroy(createMap.mapP.GetChild(i).gameObject);
@@ -559,12 +559,10 @@ public class GameManager : MonoBehaviour
 
     public void NextMapGen()
     {
-        int nextMapIndex = mapGetnIndex;
-
-        if (createMap.tempMap.Length > nextMapIndex)
+        if (createMap.tempMap.Length > mapGenIndex)
         {
-            createMap.tempMap[nextMapIndex].SetActive(true);
+            createMap.tempMap[mapGenIndex].SetActive(true);
         }
-        mapGetnIndex++;
+        mapGenIndex++;
     }
 }
