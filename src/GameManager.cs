@@ -55,8 +55,8 @@ public class GameManager : MonoBehaviour
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Input.multiTouchEnabled = false;
 
-        clearStage = UserData.GetClearStateIndex();
-        stage = UserData.GetClearStateIndex();
+        clearStage = UserData.GetClearStageIndex();
+        stage = UserData.GetClearStageIndex();
         if (stage > 30)
         {
             stage = 30;

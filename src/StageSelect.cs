@@ -23,7 +23,7 @@ public class StageSelect : MonoBehaviour
 
     void OnEnable()
     {
-        GameManager.clearStage = UserData.GetClearStateIndex();
+        GameManager.clearStage = UserData.GetClearStageIndex();
 
         // Button 0 (stage 1) is never locked here. Button i opens once clearStage reaches i+1, so
         // clearStage 3 opens stages 1 to 3.

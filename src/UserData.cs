@@ -27,7 +27,7 @@ public static class UserData
         PlayerPrefs.Save();
     }
 
-    public static int GetClearStateIndex()
+    public static int GetClearStageIndex()
     {
         if (!PlayerPrefs.HasKey("clearstage"))
         {

@@ -142,7 +142,7 @@ public class GameJobs
         Play.Do("drag 200");
         string log = Play.Until(() => Play.Active("BabyMeat"));
         Assert.Contains("analytics: Stage Clear, Max Stage = 5", log);
-        Assert.Equal(5, UserData.GetClearStateIndex());
+        Assert.Equal(5, UserData.GetClearStageIndex());
         Animation baby = Play.Model(GameObject.Find("Baby1"));
         Assert.Equal("Run_00_cycle", baby.clip.name);
         Assert.False(Play.Active("ClearPanel"));

@@ -50,16 +50,16 @@ public class Rules
     [Fact]
     public void UserDataDefaultsAndCapsProgressAfterTheFirstWrite()
     {
-        Assert.Equal(1, UserData.GetClearStateIndex());
+        Assert.Equal(1, UserData.GetClearStageIndex());
         Assert.Equal("False", UserData.GetSoundState());
         Assert.Equal(1f, UserData.GetSen());
         Play.NewData();
         UserData.SetClearStageIndex(40);
-        Assert.Equal(40, UserData.GetClearStateIndex());
+        Assert.Equal(40, UserData.GetClearStageIndex());
         UserData.SetClearStageIndex(40);
-        Assert.Equal(30, UserData.GetClearStateIndex());
+        Assert.Equal(30, UserData.GetClearStageIndex());
         UserData.SetClearStageIndex(29);
-        Assert.Equal(29, UserData.GetClearStateIndex());
+        Assert.Equal(29, UserData.GetClearStageIndex());
     }
 
     [Fact]
@@ -142,7 +142,7 @@ public class Rules
         Play.Launch();
         Play.Do("wait 1", "click StageMenuButton", "click Stage2", "wait 1.1", "click TouchArea");
         Assert.Contains("Max Stage = 5", Play.Goal());
-        Assert.Equal(5, UserData.GetClearStateIndex());
+        Assert.Equal(5, UserData.GetClearStageIndex());
     }
 
     [Fact]
@@ -152,7 +152,7 @@ public class Rules
         string log = Play.Goal() + Play.Do("wait 3.1");
         Assert.Contains("sound: clear_30", log);
         Assert.True(Play.Active("EndStar") && Play.Active("Baby10") && Play.Active("AllClearPanel") && !Play.Active("ClearPanel"));
-        Assert.Equal(30, UserData.GetClearStateIndex());
+        Assert.Equal(30, UserData.GetClearStageIndex());
     }
 
     [Fact]
