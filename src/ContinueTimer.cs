@@ -25,7 +25,7 @@ public class ContinueTimer : MonoBehaviour
         LeanTween.value(this.gameObject, RemoveImage, 1, 0, timer).callOnCompletes();
     }
 
-    void TimeCount(float value, float ration)
+    void TimeCount(float value, float ratio)
     {
         tempTimer = (int)value;
     }
